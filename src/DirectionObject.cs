@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DirectionObject : MonoBehaviour {
+
+    public GameObject target;
+
+    void FixedUpdate()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class JoysticImg : MonoBehaviour {
+
+    //Just to check if joy is on
+
+}
