@@ -22,8 +22,12 @@ public class GameController : MonoBehaviour
     {
         get
         {
-
-            return 25252525;
+            numberOfStars = gamedata.extraStars;
+            foreach (LevelSaveData levelSave in gamedata.levelSvs)
+            {
+                numberOfStars += levelSave.levelStars + levelSave.keyModeStar;
+            }
+            return numberOfStars;
         }
     }
 
