@@ -293,7 +293,7 @@ public static class Scenes
         Tagged(Node("LvlMusic", null, typeof(AudioSource)), "LvlMusic").AddComponent<MusicVolumeChanger>().musics = new[] { AudioClip.Create("LevelMusic", 44100 * 90, 2, 44100, false) };
         Tagged(Node("Flare", null), "Flare");
 
-        LevelController level = Tagged(Node("LevelController", null), "LevelController").AddComponent<LevelController>();
+        LevelController level = Tagged(Node("LevelController", null, typeof(StringConverter)), "LevelController").AddComponent<LevelController>();
         level.LM = 1 << PathLayer;
         level.tiltS = new Sprite { name = "Tilt" };
         level.joyS = new Sprite { name = "Joystick" };
