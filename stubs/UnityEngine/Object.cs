@@ -223,6 +223,7 @@ namespace UnityEngine
                     behaviour.Send("OnDestroy");
                 }
             }
+            components.ForEach(c => c.destroyed = true);
             transform.parent = null;
             all.Remove(this);
         }
