@@ -287,6 +287,7 @@ public static class Scenes
         GameObject key = Tagged(Node("Key", null, typeof(AudioSource), typeof(SphereCollider)), "Key");
         key.transform.position = new Vector3(0, 0, 10);
         key.GetComponent<SphereCollider>().isTrigger = true;
+        key.GetComponent<AudioSource>().clip = AudioClip.Create("KeySound", 22050, 1, 44100, false);
         key.AddComponent<Key>().speed = 5;
         key.GetComponent<Key>().adjust = 1.1f;
         Tagged(Node("KeyHole", null, typeof(SphereCollider), typeof(KeyHole)), "KeyHole").transform.position = new Vector3(0, 0, -10);
