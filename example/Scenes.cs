@@ -139,7 +139,7 @@ public static class Scenes
         counterObject.AddComponent<StarsCounter>().star = Ui("CounterStar", counterObject);
         GameObject starShop = Hidden(Ui("StarShop", null));
 
-        GameObject mainMenuObject = Ui("MainMenu", null);
+        GameObject mainMenuObject = Hidden(Ui("MainMenu", null));
         mainMenuObject.AddComponent<Menu>();
         MainMenu mainMenu = mainMenuObject.AddComponent<MainMenu>();
         mainMenu.settingsWindow = Hidden(Ui("Settings", mainMenuObject));

@@ -34,11 +34,12 @@ public class AdsController : MonoBehaviour
     }
     
     /// <summary>
-    /// Runs when the second full-screen ad closes, replacing it with a newly built and loading ad
-    /// so that ShowInter2 can show again.
+    /// Runs when the second full-screen ad closes, destroying it and replacing it with a newly built
+    /// and loading ad so that ShowInter2 can show again.
     /// </summary>
     void onInterClosed(object sender, EventArgs e)
     {
+        interstitial2.Destroy();
         CreateInter2();
     }
 

@@ -39,7 +39,7 @@ public class BallScroll : MonoBehaviour, IDragHandler, IEndDragHandler, IPointer
     {
         if (canAnimateAgain)
         {
-            rt.position = new Vector3(rt.position.x, 150, -100);
+            rt.localPosition = new Vector3(rt.localPosition.x, 150, -100);
         }
     }
 

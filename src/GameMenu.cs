@@ -9,6 +9,7 @@ public class GameMenu : MonoBehaviour {
     public GameObject levelSelect;
 
     public GameObject starShopWindow;
+    bool starShopClosed;
 
 
     //ADMOB
@@ -77,7 +78,7 @@ public class GameMenu : MonoBehaviour {
             ShowMainMenu();
         }
 
-        if(!starShopWindow.activeSelf && interstitial.IsLoaded())
+        if(!starShopClosed && !starShopWindow.activeSelf && interstitial.IsLoaded())
         {
             ShowStarShop();
         }
@@ -120,6 +121,8 @@ public class GameMenu : MonoBehaviour {
 	public void CloseStarShop()
 	{
 		starShopWindow.SetActive(false);
+        starShopClosed = true;
+        interstitial.Destroy();
         CreateInter();
 	}
 		

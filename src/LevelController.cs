@@ -208,7 +208,7 @@ public class LevelController : MonoBehaviour
             ball.joysticOn = true;
             GameSettings.Control = 2;
             joyToggle.sprite = tiltS;
-            joyToggle.rectTransform.localScale = new Vector3(0.7f, joyToggle.rectTransform.localScale.y, joyToggle.rectTransform.localScale.z);
+            joyToggle.rectTransform.localScale = new Vector3(-0.7f, joyToggle.rectTransform.localScale.y, joyToggle.rectTransform.localScale.z);
             JoyRectTrans.anchorMin = new Vector2(0.17f, 0.28f);
             JoyRectTrans.anchorMax = new Vector2(0.17f, 0.28f);
             JoyRectTrans.anchoredPosition = Vector3.zero;
@@ -311,6 +311,7 @@ public class LevelController : MonoBehaviour
             stars.transform.GetChild(i).gameObject.transform.GetChild(0).gameObject.SetActive(true);
         }
 
+        cameraSlider.onValueChanged.RemoveAllListeners();
         cameraSlider.maxValue = cameraSlider.maxValue + 1;
         cameraSlider.value = cameraSlider.maxValue;
 
@@ -425,6 +426,7 @@ public class LevelController : MonoBehaviour
                 GameController.gameController.gamedata.levelSvs[SelectionMenu.SelectedLevel].bestKeyModeTime = timeToShow;
             }
 
+            cameraSlider.onValueChanged.RemoveAllListeners();
             cameraSlider.maxValue = cameraSlider.maxValue + 1;
             cameraSlider.value = cameraSlider.maxValue;
 
@@ -457,7 +459,7 @@ public class LevelController : MonoBehaviour
     void ShowUi()
     {
         cameraSlider.gameObject.SetActive(true);
-        JoyObject.SetActive(true);
+        JoyObject.SetActive(GameSettings.Control != 1);
         joyToggle.gameObject.SetActive(true);
     }
 

@@ -45,7 +45,7 @@ public class LevelScroll : MonoBehaviour, IDragHandler, IEndDragHandler, IPointe
     {
         ChangeTargetPos();
         // The strip is placed at x 5000 again so the ease-in plays on the first frames.
-        rt.localPosition = new Vector3(5000,targetPos.z,rt.localPosition.z);
+        rt.localPosition = new Vector3(5000,targetPos.y,rt.localPosition.z);
         canAnimateAgain = true;
     }
 
@@ -53,7 +53,7 @@ public class LevelScroll : MonoBehaviour, IDragHandler, IEndDragHandler, IPointe
     {
         if (canAnimateAgain == true)
         {
-            rt.localPosition = new Vector3(5000, targetPos.z, rt.localPosition.z);
+            rt.localPosition = new Vector3(5000, targetPos.y, rt.localPosition.z);
         }
     }
 

@@ -1,6 +1,6 @@
 /*
  * Opens and closes the settings window by setting its active state, and holds a GameMenu reference
- * that OnEnabled uses.
+ * that OnEnable uses.
  */
 using UnityEngine;
 
@@ -10,7 +10,7 @@ public class MainMenu : MonoBehaviour {
 
     public GameObject settingsWindow;
 
-    void OnEnabled()
+    void OnEnable()
     {
         gameMenu.ShowMainMenu();
     }

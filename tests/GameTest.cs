@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +34,11 @@ public abstract class GameTest : IDisposable
     protected static T Get<T>(string name)
     {
         return Scenes.Get<T>(name);
+    }
+
+    protected static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
     }
 
     public void Dispose()

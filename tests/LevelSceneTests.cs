@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -63,11 +62,6 @@ public class LevelSceneTests : GameTest
     static void Near(Vector3 expected, Vector3 actual)
     {
         Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);
-    }
-
-    static T Field<T>(object owner, string name)
-    {
-        return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
     }
 
     static bool Shown(string name)
@@ -235,6 +229,11 @@ public class LevelSceneTests : GameTest
         Assert.True(Shown("Pause"));
         BackKey();
         Assert.False(Shown("Pause"));
+        GameSettings.Control = 2;
+        Get<LevelController>("LevelController").ChangeSteering();
+        Click("PauseButton");
+        Click("Resume");
+        Assert.False(Shown("Joystick"));
     }
 
     [Fact]

@@ -52,6 +52,11 @@ public class MainSceneTests : GameTest
         // The end of MainHide turns the menu off, as its animation does in the engine.
         O("MainMenu").SetActive(false);
         O("LevelSelect").SetActive(true);
+        O("MainMenu").SetActive(true);
+        Assert.False(O("LevelSelect").activeSelf);
+        Assert.True(anim.IsPlaying("MainShow"));
+        O("MainMenu").SetActive(false);
+        O("LevelSelect").SetActive(true);
         Input.SetKey(KeyCode.Escape, true);
         Host.Frame();
         Input.SetKey(KeyCode.Escape, false);
@@ -119,16 +124,16 @@ public class MainSceneTests : GameTest
     }
 
     [Fact]
-    public void StarShopOpensWhileAnAdIsLoadedAndClosingAsksForANewAd()
+    public void StarShopOpensWhileAnAdIsLoadedAndClosingAsksForANewAdButKeepsItClosed()
     {
         StartGame();
         GameMenu menu = Get<GameMenu>("GameMenu");
         Assert.True(O("StarShop").activeSelf);
         menu.ShowInter();
         menu.CloseStarShop();
-        Assert.False(O("StarShop").activeSelf);
         Host.Frame();
-        Assert.True(O("StarShop").activeSelf);
+        Assert.True(Field<GoogleMobileAds.Api.InterstitialAd>(menu, "interstitial").IsLoaded());
+        Assert.False(O("StarShop").activeSelf);
     }
 
     [Fact]
