@@ -316,7 +316,7 @@ public static class Scenes
         gizmo.speed = 5;
         Node("BlueBox", null, typeof(BlueBox));
         Node("GreenBox", null, typeof(GreenBox));
-        Node("HideBall", null, typeof(hIDEbALL));
+        Node("HideBall", null, typeof(HideBall));
         Decor();
     }
 

@@ -10,7 +10,7 @@ public class UiBall : MonoBehaviour
 {
     public int id;
     public Image glowImg;
-    private bool thisPlanetSelected=false;
+    private bool thisBallSelected=false;
     public Color transparent;
     public Color white;
 
@@ -44,13 +44,13 @@ public class UiBall : MonoBehaviour
         nameTxt.text = GameController.gameController.balls[id].name;
         LockCheck();
         CheckIfSelected();
-        if (!thisPlanetSelected)
+        if (!thisBallSelected)
             LockCheck();
     }
 
     void Update()
     {
-        if(thisPlanetSelected == true)
+        if(thisBallSelected == true)
         {
             if(glowImg.color.a<1)
             {
@@ -63,7 +63,7 @@ public class UiBall : MonoBehaviour
                 }
             }
         }
-        else if(thisPlanetSelected == false)
+        else if(thisBallSelected == false)
         {
             if (glowImg.color.a > 0)
             {
@@ -99,11 +99,11 @@ public class UiBall : MonoBehaviour
     {
         if(GameController.gameController.currentBall.id == id)
         {
-            thisPlanetSelected = true;
+            thisBallSelected = true;
         }
         else
         {
-            thisPlanetSelected = false;
+            thisBallSelected = false;
         }
     }
 

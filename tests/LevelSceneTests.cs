@@ -334,9 +334,9 @@ public class LevelSceneTests : GameTest
         Assert.Equal(Color.green, cam.backgroundColor);
         Get<GreenBox>("GreenBox").ChangeToGreenBox();
         Assert.Equal(CameraClearFlags.Skybox, cam.clearFlags);
-        Get<hIDEbALL>("HideBall").Hideball();
+        Get<HideBall>("HideBall").Hideball();
         Assert.False(ball.activeSelf || Shown("Joystick") || Shown("Flare"));
-        Get<hIDEbALL>("HideBall").Hideball();
+        Get<HideBall>("HideBall").Hideball();
         Assert.True(ball.activeSelf && Shown("Joystick") && Shown("Flare"));
     }
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class hIDEbALL : MonoBehaviour {
+public class HideBall : MonoBehaviour {
 
     GameObject player;
     GameObject joy;
