@@ -21,7 +21,7 @@ public class Ball : MonoBehaviour
 	void Awake()
 	{
 		rb = this.gameObject.GetComponent<Rigidbody>();
-		joysticOn = GameSettings.Control == 0 ? true : false;
+		joysticOn = GameSettings.Control == 0;
 	}
 
 	void Start()

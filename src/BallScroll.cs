@@ -49,9 +49,7 @@ public class BallScroll : MonoBehaviour, IDragHandler, IEndDragHandler, IPointer
 
         Vector2 prevPos = rt.anchoredPosition;
 
-        float prevTime = Time.time;
         rt.anchoredPosition = new Vector2(rt.anchoredPosition.x + eventData.delta.x * 1.4f, rt.anchoredPosition.y);
-        float currTime = Time.time;
 
         velocity = rt.anchoredPosition.x - prevPos.x;
 
@@ -133,8 +131,8 @@ public class BallScroll : MonoBehaviour, IDragHandler, IEndDragHandler, IPointer
 
         if (rt.localPosition.x < -levelsContentAdjust)
         {
-            float z = Mathf.Abs(rt.localPosition.x) - levelsContentAdjust;
-            r = Mathf.RoundToInt(z / oneLevelDistance);
+            float distance = Mathf.Abs(rt.localPosition.x) - levelsContentAdjust;
+            r = Mathf.RoundToInt(distance / oneLevelDistance);
 
 
             if (r > GameController.gameController.balls.Length - 1)
@@ -158,8 +156,7 @@ public class BallScroll : MonoBehaviour, IDragHandler, IEndDragHandler, IPointer
 
     public float ChangeLevelNumberToPosition(int levelN)
     {
-        float result = levelN * oneLevelDistance + levelsContentAdjust;
-        return result;
+        return levelN * oneLevelDistance + levelsContentAdjust;
 
     }
 

@@ -336,8 +336,7 @@ public class LevelController : MonoBehaviour
         {
             speed = scoreTime * Time.deltaTime;
             valueShow = Mathf.MoveTowards(valueShow, scoreTime, speed);
-            string wiadomosc = msg + "\n" + StringConverter.TimeToMinutesAndSeconds(valueShow);
-            timeDisplayTxt.text = wiadomosc;
+            timeDisplayTxt.text = msg + "\n" + StringConverter.TimeToMinutesAndSeconds(valueShow);
             yield return null;
         }
         yield break;

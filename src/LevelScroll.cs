@@ -161,7 +161,6 @@ public class LevelScroll : MonoBehaviour, IDragHandler, IEndDragHandler, IPointe
 
     public float ChangeLevelNumberToPosition(int levelN)
     {
-        float position = ((levelN) * oneLevelDistance) + levelsContentAdjust;
-        return position;
+        return levelN * oneLevelDistance + levelsContentAdjust;
     }
 }

@@ -9,9 +9,7 @@ public class StringConverter : MonoBehaviour {
         float minutes = (time / 60);
         float seconds = ((time / 60) - (int)minutes) * 60;
 
-        string result = string.Format("{0}m {1}s", (int)minutes,(int)seconds);
-
-        return result;
+        return string.Format("{0}m {1}s", (int)minutes,(int)seconds);
     } 
 
 
